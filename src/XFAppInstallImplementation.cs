@@ -41,13 +41,7 @@ namespace Plugin.XF.AppInstallHelper
         {
             if (installMode == InstallMode.Npm)
             {
-                var permissionGranted = true;
-                // Asks again until storage permission is granted, so the task never completes
-                // while the user keeps refusing.
-                do
-                {
-                    permissionGranted = await AskForRequiredPermission();
-                } while (!permissionGranted);
+                var permissionGranted = await AskForRequiredPermission();
 
                 if (permissionGranted)
                 {
@@ -86,6 +80,7 @@ namespace Plugin.XF.AppInstallHelper
                 // Here path holds the package id, not a file path, and the store page opens for
                 // that id.
                 intent.SetData(Android.Net.Uri.Parse("market://details?id=" + path));
+                intent.AddFlags(ActivityFlags.NewTask);
                 Android.App.Application.Context.StartActivity(intent);
                 return true;
             }
