@@ -18,7 +18,7 @@ namespace Plugin.XF.AppInstallHelper
             // Below API 23 permissions are granted at install time, so the result stays true.
             if ((int)Android.OS.Build.VERSION.SdkInt >= 23)//only need for api >= 23
             {
-                var storageWritePermissions = await CrossPermissions.Current.CheckPermissionStatusAsync(Permissions.Abstractions.Permission.Storage);
+                await CrossPermissions.Current.CheckPermissionStatusAsync(Permissions.Abstractions.Permission.Storage);
                 // Both write and read storage permission must be granted; the status read just
                 // above is not used for this result.
                 permissionGranted = Android.Support.V4.Content.ContextCompat.CheckSelfPermission(Android.App.Application.Context, Android.Manifest.Permission.WriteExternalStorage) == Android.Content.PM.Permission.Granted && Android.Support.V4.Content.ContextCompat.CheckSelfPermission(Android.App.Application.Context, Android.Manifest.Permission.ReadExternalStorage) == Android.Content.PM.Permission.Granted;
